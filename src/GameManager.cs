@@ -57,9 +57,6 @@ public class GameManager : MonoBehaviour {
 	void Start () {
 		fbads = FindObjectOfType(typeof(InterstitialAdTest)) as InterstitialAdTest;
 		nextstory = false;
-		// The story flag is reset here, just before the L1 branch reads it, so the L1 check below
-		// always passes and the story plays on every L1 start.
-		PlayerPrefs.SetInt("story",0);
 		index = 0;
 
 		// Start in on-foot mode: vehicle controls hidden, camera following the player. Gameplay
@@ -157,7 +154,7 @@ public class GameManager : MonoBehaviour {
 
 			Car.gameObject.SetActive(true);
 			Car.transform.position = CarPosition[1].transform.position;
-			Car.transform.position = CarPosition[1].transform.position;
+			Car.transform.rotation = CarPosition[1].transform.rotation;
 
 			Levels[1].gameObject.SetActive(true);
 
@@ -178,7 +175,7 @@ public class GameManager : MonoBehaviour {
 
 			Car.gameObject.SetActive(true);
 			Car.transform.position = CarPosition[2].transform.position;
-			Car.transform.position = CarPosition[2].transform.position;
+			Car.transform.rotation = CarPosition[2].transform.rotation;
 
 			Levels[2].gameObject.SetActive(true);
 
@@ -192,9 +189,9 @@ public class GameManager : MonoBehaviour {
 
 			LevelInfo.gameObject.GetComponent<Text>().text = Leveltext[3];
 			StartCoroutine(Okbutton());
-	 		Player.transform.LookAt (Levels[3].transform.GetChild(0));
 			Player.gameObject.SetActive(true);
 			Player.transform.position = Playerposition[3].transform.position;
+	 		Player.transform.LookAt (Levels[3].transform.GetChild(0));
 
 			Levels[3].gameObject.SetActive(true);
 
@@ -648,9 +645,12 @@ public class GameManager : MonoBehaviour {
     {
 		admob.Admob.Instance().removeBanner ("defaultBanner");
         Application.LoadLevel("Madlevel");
+        Time.timeScale = 1;
     }
     public void SkipLevel()
     {
+		MadLevelManager.MadLevelProfile.SetCompleted (MadLevelManager.MadLevel.currentLevelName, true);
+		next ();
     }
 	public void showinfo(){
 		info.gameObject.SetActive (true);

@@ -57,12 +57,12 @@ public class ManController : MonoBehaviour {
 	}
 		
 	/// <summary>
-	/// Each hit takes 0.2 off the fill. From a full bar, the fifth hit brings it to 0, because
-	/// Image.fillAmount is clamped to the 0 to 1 range.
+	/// Each hit takes 0.2 off the fill, rounded to fifths so that the fifth hit from a full bar
+	/// brings it to exactly 0.
 	/// </summary>
 	public void healthbar()
 	{
-		healthbarfill.fillAmount -= 0.2f;
+		healthbarfill.fillAmount = Mathf.Round((healthbarfill.fillAmount - 0.2f) * 5f) / 5f;
 		anim.Play ("Hit");
 		GetComponent<AudioSource>().PlayOneShot(hurt,0.8f);
 		if (healthbarfill.fillAmount == 0f) {
