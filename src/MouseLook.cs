@@ -26,7 +26,7 @@ public class MouseLook : MonoBehaviour
 
         rotX = Mathf.Clamp(rotX, -clampAngle, clampAngle);
         Quaternion localRotation = Quaternion.Euler(0.0f, rotY, 0.0f);
-        // Only yaw is written, and it goes to world rotation, replacing any parent rotation.
-        transform.rotation = localRotation;
+        // Only yaw is written, to the local rotation that Start read, so a parent's rotation is kept.
+        transform.localRotation = localRotation;
     }
 }
