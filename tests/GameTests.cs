@@ -10,8 +10,8 @@ using Object = UnityEngine.Object;
 // The engine stand-in's state is static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, then the rules it rests on, each played through the start's scenes
-// and the engine stand-in's frames.
+// One test for each thing the game does, then the rules it rests on, each played through the start's
+// scenes and the engine stand-in's frames.
 public class GameTests
 {
 	readonly StringWriter log = new StringWriter();
@@ -45,7 +45,6 @@ public class GameTests
 
 	static Transform CameraTarget(GameManager gm) { return gm.Camera.GetComponent<VehicleCamera>().target; }
 
-	// Job 1
 	[Fact]
 	public void MenuPlayAsksForTheLevelSelectAndExitQuits()
 	{
@@ -58,7 +57,6 @@ public class GameTests
 		Assert.Equal("Madlevel", EngineLoop.Scene);
 	}
 
-	// Job 2
 	[Theory]
 	[InlineData("L1", 179, false, false)]
 	[InlineData("L2", 179, false, true)]
@@ -114,7 +112,6 @@ public class GameTests
 		Assert.All(gm.Levels, root => Assert.False(root.activeSelf));
 	}
 
-	// Job 3
 	[Fact]
 	public void StoryShowsNextAfter13sAndTheInfoBySelf7sLater()
 	{
@@ -154,7 +151,6 @@ public class GameTests
 		Assert.False(gm.StoryCanvas.enabled || gm.Story.activeSelf);
 	}
 
-	// Job 4
 	[Fact]
 	public void OkStartsPlayAndRestsTheCameraHalfASecond()
 	{
@@ -171,7 +167,6 @@ public class GameTests
 		Assert.True(gm.timeleft < 179);
 	}
 
-	// Job 5
 	[Fact]
 	public void TimeBudgetRunsOutIntoTheFailureScreen()
 	{
@@ -187,7 +182,6 @@ public class GameTests
 		Assert.Contains("Sound Failure", log.ToString());
 	}
 
-	// Job 6
 	[Theory]
 	[InlineData("Car")]
 	[InlineData("PoliceCar2")]
@@ -202,7 +196,6 @@ public class GameTests
 		Assert.Null(gm.vehicle);
 	}
 
-	// Job 7
 	[Fact]
 	public void EnteringThePoliceCarHandsOverTheControlsAndShowsParking()
 	{
@@ -238,7 +231,6 @@ public class GameTests
 		Assert.Same(gm.Player.transform, CameraTarget(gm));
 	}
 
-	// Job 8
 	[Theory]
 	[InlineData("Car")]
 	[InlineData("PoliceCar2")]
@@ -262,7 +254,6 @@ public class GameTests
 		}
 	}
 
-	// Job 9
 	[Fact]
 	public void DrivingThePoliceCarIntoParkingCompletesTheLevel()
 	{
@@ -291,7 +282,6 @@ public class GameTests
 		Assert.Equal(0, Time.timeScale);
 	}
 
-	// Job 10
 	[Fact]
 	public void FifthHitFromFullKillsThePlayerAndFailsTheLevel()
 	{
@@ -318,7 +308,6 @@ public class GameTests
 		Assert.Equal(0, Time.timeScale);
 	}
 
-	// Job 11
 	[Fact]
 	public void PauseResumeAndShowinfo()
 	{
@@ -336,7 +325,6 @@ public class GameTests
 		Assert.Equal(1, Time.timeScale);
 	}
 
-	// Job 12
 	[Theory]
 	[InlineData("Restart", "Level")]
 	[InlineData("Home", "Menu")]
@@ -368,7 +356,6 @@ public class GameTests
 		Assert.Contains("Application.Quit", log.ToString());
 	}
 
-	// Job 13
 	[Fact]
 	public void MouseTurnsTheYawButNotWhilePaused()
 	{
@@ -382,7 +369,6 @@ public class GameTests
 		Assert.Equal(yaw + 100 * EngineLoop.FrameTime, gm.Player.transform.rotation.eulerAngles.y, 3);
 	}
 
-	// Job 14
 	[Fact]
 	public void FollowCameraKeepsBehindAndAboveNearerOnFoot()
 	{
